@@ -28,9 +28,9 @@ namespace GalleDor
             // overmax.
             int bindingBudget = 1;
             bool alreadyHas = __instance.selectedTrinkets.Any(x => x.name == t.name);
-            // A right-button release, stored as shift, means removal rather than adding a copy.
-            bool shift = Input.GetMouseButtonUp(1);
-            if (alreadyHas && (shift || t.isBinding))
+            // A right-button release means removal rather than adding a copy.
+            bool rightClick = Input.GetMouseButtonUp(1);
+            if (alreadyHas && (rightClick || t.isBinding))
             {
                 bool removed = __instance.selectedTrinkets.Remove(t);
                 if (removed)
@@ -54,7 +54,7 @@ namespace GalleDor
             }
             // A plain click on a trinket adds another copy even when one is already selected. A
             // binding is only added once.
-            if (!shift || (t.isBinding && !alreadyHas))
+            if (!rightClick || (t.isBinding && !alreadyHas))
             {
                 if (t.isBinding)
                 {
