@@ -85,27 +85,27 @@ namespace GalleDor
         static IEnumerable<CodeInstruction> Transpiler(IEnumerable<CodeInstruction> instructions)
         {
             // Replaces the "Too expensive!" text with a leaderboard notice and flips the following false constant to true
-            int startLoadingText = -1;
-            int endLoadingText = -1;
+            int textIndex = -1;
+            int flagIndex = -1;
             var codes = new List<CodeInstruction>(instructions);
             for (int i = 0; i < codes.Count; ++i)
             {
                 CodeInstruction instruction = codes[i];
                 // The first ldc.i4.0 after the string is taken as the flag to flip, and the scan
                 // stops there.
-                if (startLoadingText != -1 && endLoadingText == -1 && instruction.opcode == OpCodes.Ldc_I4_0)
+                if (textIndex != -1 && flagIndex == -1 && instruction.opcode == OpCodes.Ldc_I4_0)
                 {
-                    endLoadingText = i;
+                    flagIndex = i;
                     break;
                 }
                 // Matched on the instruction's exact text form.
                 if (instruction.ToString() == "ldstr \"<color=\\\"red\\\">Too expensive!\"")
                 {
-                    startLoadingText = i;
+                    textIndex = i;
                 }
             }
-            codes[startLoadingText].operand = "<color=\"yellow\">Leaderboards disabled.";
-            codes[endLoadingText].opcode = OpCodes.Ldc_I4_1;
+            codes[textIndex].operand = "<color=\"yellow\">Leaderboards disabled.";
+            codes[flagIndex].opcode = OpCodes.Ldc_I4_1;
             return codes.AsEnumerable();
         }
 
