@@ -32,8 +32,7 @@ namespace GalleDor
             bool rightClick = Input.GetMouseButtonUp(1);
             if (alreadyHas && (rightClick || t.isBinding))
             {
-                bool removed = __instance.selectedTrinkets.Remove(t);
-                if (removed)
+                if (__instance.selectedTrinkets.Remove(t))
                 {
                     AudioManager.PlayUISound((t.isBinding) ? __instance.bindingDeselectClip : __instance.trinketDeselectClip, 1f, 1f);
                 }
@@ -72,7 +71,7 @@ namespace GalleDor
             }
             __instance.playButton.interactable = true; // we won't check cost so this is unnecessary AND we need the button clickable to start the game.
             __instance.costText.text = "";
-            StatManager.saveData.SetGamemodeTrinkets(__instance.currentGamemode.GetGamemodeName(true), __instance.selectedTrinkets.Select(x => x.name).ToList<string>());
+            StatManager.saveData.SetGamemodeTrinkets(__instance.currentGamemode.GetGamemodeName(true), __instance.selectedTrinkets.Select(x => x.name).ToList());
             // LeaderboardPatch reads this per-gamemode flag when the run starts.
             StatManager.saveData.SetSetting(__instance.currentGamemode.GetGamemodeName(true), "trinketsOvermax", trinketCost > bindingBudget);
             __instance.UpdateTrinketActivation();
